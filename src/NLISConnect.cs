@@ -521,7 +521,7 @@ namespace NLISConnect
       return _retVal;
     }
 
-    public bool GetExceptionDetails(string State, string ProcType, string ECode, string Program, out string Critical, out string Reportable, out string Residual, out string Sample, out string LightString, int Length)
+    public bool GetExceptionDetails(string ECode, string Program, string State, string ProcType, out string Critical, out string Reportable, out string Residual, out string Sample, out string LightString, int Length)
     {
       _lastError = string.Empty;
 

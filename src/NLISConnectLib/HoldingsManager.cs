@@ -21,7 +21,7 @@ namespace NLISConnect
 		public HoldingsManager()
 		{
 			this._settings = UserSettings.Instance;
-			this._storage = new StorageManager(_settings.CurrentSettings.DatabaseLocation + "nlis-Main.mdb",	// Activity/Transaction storage
+			this._storage = new StorageManager(_settings.CurrentSettings.DatabaseLocation + "nlis-main.mdb",	// Activity/Transaction storage
 				this._settings.CurrentSettings.ConnectionString,
 				_settings.FactorySettings.FileLocation);
 			this._doLogging = _settings.CurrentSettings.HoldingsManagerLogging;
