@@ -182,7 +182,7 @@ namespace NLISConnect
             OleObject oleObject=_storage.RunQuery(sql);
 
 
-            if (oleObject.DataSet != null)
+            if (oleObject != null && oleObject.DataSet != null)
                 Count = int.Parse(oleObject.DataSet.Tables[0].Rows[0][0].ToString());
             else{
                 _storage.ReportError("Get EU Tag Count");

@@ -290,7 +290,7 @@ namespace NLISConnect
 				return true;	// Don't bother doanything
 
 			string Request = this._soap.GetSoapAttachmentIndividualCurrentHoldings(s);		// Create Request string
-			DoNLIS = this.RetrieveHoldings(Request,"Individual Holdings",true,true,false);
+			DoNLIS = this.RetrieveHoldings(Request,"Individual Holdings",true,false,false);
 			if (!DoNLIS) return false;
 
 			return true;

@@ -38,6 +38,7 @@ namespace NLISConnect.Tests
         [Fact]
         public void GetHoldingsInfoAsksNLISForABeastNotHeld()
         {
+            _db.Run("nlis-main", "insert or replace into CurrentHoldings (RFIdentity,NLISIdentity,PIC) values ('982000000000601','3ABCD123XBA00601','3HELDPIC')");
             File.WriteAllText(_db.Folder + "holdings.csv", "rfid,nlisid,pic-of-consignment,lifetime-traceable,transfer-date,transferred-by,"
                 + "nvd-serial-no,tag-eu-status,extended-status,free-text,period-on-consigning-pic\n"
                 + "982000000000501,3ABCD123XBA00501,3NLISPIC,N,20261205,Saleyard,NVD77,Y,,,30\n");
@@ -55,11 +56,29 @@ namespace NLISConnect.Tests
                 bool found;
                 Assert.Equal(new[] { "3ABCD123XBA00501", "3NLISPIC", "NVD77", "20261205", "N", "" }, Holdings("982000000000501", out found));
                 Assert.Equal("RFID is not in current holdings", Holdings("982000000000502", out found)[5]);
+                Assert.Equal("3HELDPIC", Holdings("982000000000601", out found)[1]);
             }
             finally
             {
                 settings.UseDBLookup = false;
                 server.Stop();
+            }
+        }
+
+        [Fact]
+        public void GetTagCountFailsWithoutTheDatabase()
+        {
+            CurrentSettings settings = UserSettings.Instance.CurrentSettings;
+            string folder = settings.DatabaseLocation;
+            settings.DatabaseLocation = folder + "missing/";
+            int count;
+            try
+            {
+                Assert.False(new EUManager().GetTagCount(out count));
+            }
+            finally
+            {
+                settings.DatabaseLocation = folder;
             }
         }
 
