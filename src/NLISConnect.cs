@@ -38,8 +38,7 @@ namespace NLISConnect
     /// </summary>
     public bool GetDBLocation(string TableType, out string Location, int Length)
     {
-      string _tmp = string.Empty;
-      _tmp = _settings.CurrentSettings.DatabaseLocation;
+      string _tmp = _settings.CurrentSettings.DatabaseLocation;
 
       switch (TableType.ToLower())
       {
@@ -132,7 +131,6 @@ namespace NLISConnect
       NVD = string.Empty;
       TransferDate = string.Empty;
       TransferBy = string.Empty;
-      FreeText = string.Empty;
       FreeText = string.Empty;
       LTStatus = string.Empty;
 
@@ -427,21 +425,6 @@ namespace NLISConnect
       if (Date.Trim().Length == 0 || int.Parse(Date) < 20080000)
         _lastError = "Invalid _killManager Date supplied (YYYYMMDD).";
 
-      if (Date.Trim().Length == 0 || int.Parse(Date) < 20080000)
-        _lastError = "Invalid _killManager Date supplied (YYYYMMDD).";
-
-      if (Date.Trim().Length == 0 || int.Parse(Date) < 20080000)
-        _lastError = "Invalid _killManager Date supplied (YYYYMMDD).";
-
-      if (Date.Trim().Length == 0 || int.Parse(Date) < 20080000)
-        _lastError = "Invalid _killManager Date supplied (YYYYMMDD).";
-
-      if (Date.Trim().Length == 0 || int.Parse(Date) < 20080000)
-        _lastError = "Invalid _killManager Date supplied (YYYYMMDD).";
-
-      if (Date.Trim().Length == 0 || int.Parse(Date) < 20080000)
-        _lastError = "Invalid _killManager Date supplied (YYYYMMDD).";
-
       if (_lastError.Length != 0)
       {
         _killManager.Close();
@@ -556,10 +539,10 @@ namespace NLISConnect
 
     #region Helper Methods
 
-    private void Truncate(ref string _validator, int Length)
+    private void Truncate(ref string Value, int Length)
     {
-      if (_validator.Length > Length)
-        _validator = _validator.Substring(0, Length);
+      if (Value.Length > Length)
+        Value = Value.Substring(0, Length);
     }
 
     #endregion
