@@ -42,11 +42,11 @@ namespace NLISConnect
             const string FunctionName = "Process EU List";
             bool Result = false;
 
-            System.Windows.Forms.OpenFileDialog openFileDialog1=new System.Windows.Forms.OpenFileDialog();
+            System.Windows.Forms.OpenFileDialog openFileDialog=new System.Windows.Forms.OpenFileDialog();
             
-            openFileDialog1.InitialDirectory = (_settings.FactorySettings.FileLocation + "files/").Replace("/", "\\");
-            openFileDialog1.Filter = "CSV files (*.csv)|*.csv|All Files (*.*)|*.*";
-            if (openFileDialog1.ShowDialog() == System.Windows.Forms.DialogResult.Cancel)
+            openFileDialog.InitialDirectory = (_settings.FactorySettings.FileLocation + "files/").Replace("/", "\\");
+            openFileDialog.Filter = "CSV files (*.csv)|*.csv|All Files (*.*)|*.*";
+            if (openFileDialog.ShowDialog() == System.Windows.Forms.DialogResult.Cancel)
                    return;
             int Cnt;
             if (!GetTagCount(out Cnt))
@@ -73,7 +73,7 @@ namespace NLISConnect
 
             StatusPanel.Label = "Processing EU List...";
 
-            StreamReader sr = new StreamReader(openFileDialog1.FileName, System.Text.Encoding.ASCII);
+            StreamReader sr = new StreamReader(openFileDialog.FileName, System.Text.Encoding.ASCII);
             int totalCount = 0;
             String line;
             while ((line = sr.ReadLine()) != null)
@@ -82,14 +82,14 @@ namespace NLISConnect
             }
             sr.Close();
 
-            sr = new StreamReader(openFileDialog1.FileName, System.Text.Encoding.ASCII);
-            int totalCount2 = 0;
+            sr = new StreamReader(openFileDialog.FileName, System.Text.Encoding.ASCII);
+            int newCount = 0;
             int updateCount = 0;
             while (true)
             {
-                if ((totalCount2 % 100) == 0)
+                if ((newCount % 100) == 0)
                 {
-                    StatusPanel.SetProgress(totalCount, totalCount2);
+                    StatusPanel.SetProgress(totalCount, newCount);
                     System.Windows.Forms.Application.DoEvents();
                 }
 
@@ -102,7 +102,7 @@ namespace NLISConnect
                 string[] fields = line.Split(',');
                 if (fields.Length != 4)
                 {
-                    System.Windows.Forms.DialogResult result = Util.MessageBox("Record " + totalCount2 + " has an invalid Format\n\nDo you wish to continue?", "File Error", System.Windows.Forms.MessageBoxButtons.YesNoCancel, System.Windows.Forms.MessageBoxIcon.Error);
+                    System.Windows.Forms.DialogResult result = Util.MessageBox("Record " + newCount + " has an invalid Format\n\nDo you wish to continue?", "File Error", System.Windows.Forms.MessageBoxButtons.YesNoCancel, System.Windows.Forms.MessageBoxIcon.Error);
                     if (result == System.Windows.Forms.DialogResult.Cancel)
                         return;
                     if (result==System.Windows.Forms.DialogResult.No)
@@ -125,21 +125,21 @@ namespace NLISConnect
                 else
                     sql += " where NLISIdentity = '" + SqlEscape(NLISIdentity.Trim()) + "'";
 
-                OleObject object1 = _storage.RunQuery(sql);
-                if (object1 == null)
+                OleObject oleTag = _storage.RunQuery(sql);
+                if (oleTag == null)
                 {
                     _storage.ReportError("Processing EU File");
                     NLISCommon.LogError(_settings.FactorySettings, "Processing EU File", _storage.LastError);
                     return;
                 }
 
-                if (object1.DataSet.Tables[0].Rows.Count != 0)
+                if (oleTag.DataSet.Tables[0].Rows.Count != 0)
                 {
                     updateCount += 1;
 
-                    System.Data.DataRow row = object1.DataSet.Tables[0].Rows[0];
+                    System.Data.DataRow row = oleTag.DataSet.Tables[0].Rows[0];
                     row["CMStatus"] = CMStatus;
-                    if (!_storage.Update(object1))
+                    if (!_storage.Update(oleTag))
                     {
                         _storage.ReportError("Process EU File");
                         NLISCommon.LogError(_settings.FactorySettings, "Processing EU File", _storage.LastError);
@@ -149,7 +149,7 @@ namespace NLISConnect
                 }
                 else
                 {
-                    totalCount2 += 1;
+                    newCount += 1;
                     
                     sql = "insert into CMTags (PIC,RFIdentity,NLISIdentity,CMStatus)values ('" + SqlEscape(PIC) + "','" + SqlEscape(RFIdentity) + "','" + SqlEscape(NLISIdentity) + "','" + SqlEscape(CMStatus) + "')";
 
@@ -165,7 +165,7 @@ namespace NLISConnect
             _storage.CloseConnection();
             StatusPanel.Finish();
 
-            string mess = totalCount2 + " new Tags loaded successfully \n" + updateCount + " Tags loaded prior were Updated";
+            string mess = newCount + " new Tags loaded successfully \n" + updateCount + " Tags loaded prior were Updated";
             Type thisType = Type.GetType("NLISConnect.EUStatsDlg");
             if (thisType != null)
             {
