@@ -277,7 +277,6 @@ namespace NLISConnect
 			string[]s = new string[4];
 			s[0] = this._settings.CurrentSettings.UserName;
 			s[1] = this._settings.CurrentSettings.PassWord;
-			bool DoNLIS=true;
 
 			s[2] = RFID;		// Both available as parameters for request
 			s[3] = NLISID;
@@ -290,10 +289,7 @@ namespace NLISConnect
 				return true;	// Don't bother doanything
 
 			string Request = this._soap.GetSoapAttachmentIndividualCurrentHoldings(s);		// Create Request string
-			DoNLIS = this.RetrieveHoldings(Request,"Individual Holdings",true,false,false);
-			if (!DoNLIS) return false;
-
-			return true;
+			return this.RetrieveHoldings(Request,"Individual Holdings",true,false,false);
 		}
 
 		public bool RetrieveHoldings(string Request,string DialogTitle,bool Individual,bool ClearFirst,bool Deceased)
@@ -357,7 +353,7 @@ namespace NLISConnect
 			{
 				OleObject oleResults = this._storage.RunQuery("Delete from CurrentHoldings");
 				if (oleResults == null)
-					return StoreError(DialogTitle);;
+					return StoreError(DialogTitle);
 			}
 
 
