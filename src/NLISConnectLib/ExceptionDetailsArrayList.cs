@@ -11,7 +11,7 @@ namespace NLISConnect
 			set {base[index] = value;}
 		}
 
-		public new int Add(ExceptionDetails ED)
+		public int Add(ExceptionDetails ED)
 		{
 			for (int ct=0;ct<base.Count;ct++)
 			{
